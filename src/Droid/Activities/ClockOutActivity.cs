@@ -1,0 +1,109 @@
+using Android.App;
+using Android.OS;
+using Android.Widget;
+using System;
+using ClockInOut.Models;
+using ClockInOut.Droid;
+using Newtonsoft.Json;
+using RestSharp;
+using RestSharp.Authenticators;
+using ClockInOut.Droid.Helpers;
+using System.Net.Http;
+using Android.Content;
+using Android.Views;
+
+namespace ClockInOut.Droid.Activities
+{
+	/// <summary>
+	/// Screen that confirms a clock-out for the record in the "ClockOutData" extra, showing
+	/// check-in, check-out and time worked.
+	/// </summary>
+	[Activity(Label = "ClockOutActivity")]
+    public class ClockOutActivity : Activity
+    {
+		private RestClient client = ClockInOut.Droid.Helpers.API.GetClient();
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+			RequestWindowFeature(WindowFeatures.NoTitle);
+			base.OnCreate(savedInstanceState);
+            
+            SetContentView(Resource.Layout.clockout);
+
+			string data = Intent.GetStringExtra("ClockOutData") ?? "Data not available";
+			var temp = JsonConvert.DeserializeObject<ClockingData>(data);
+
+
+			LinearLayout Clockout = FindViewById<LinearLayout>(Resource.Id.Clockout);
+			LinearLayout Cancel = FindViewById<LinearLayout>(Resource.Id.Cancel);
+
+			TextView opsName = FindViewById<TextView>(Resource.Id.opsName_Textview);
+			TextView opsNumber = FindViewById<TextView>(Resource.Id.opsNumber_Textview);
+
+			TextView CheckInDate = FindViewById<TextView>(Resource.Id.checkInDate_Textview);
+			TextView CheckInTime = FindViewById<TextView>(Resource.Id.checkInTime_Textview);
+
+			TextView CheckOutDate = FindViewById<TextView>(Resource.Id.checkOutDate_Textview);
+			TextView CheckOutTime = FindViewById<TextView>(Resource.Id.checkOutTime_Textview);
+
+			TextView workedHrs = FindViewById<TextView>(Resource.Id.workedHrs_Textview);
+
+
+			opsName.Text = temp.OpsName;
+			opsNumber.Text = temp.OpsNumber;
+			CheckInDate.Text = temp.Clocking.CheckedIN.ToShortDateString();
+			CheckInTime.Text = temp.Clocking.CheckedIN.ToShortTimeString();
+			CheckOutDate.Text = temp.ResDate.Date.ToShortDateString();
+			CheckOutTime.Text = temp.ResDate.ToShortTimeString();
+			// WorkedHrs is read as minutes, so 135 shows as "02 h : 15 m".
+			TimeSpan t = TimeSpan.FromMinutes(temp.Clocking.WorkedHrs);
+			// The "hh" format holds only the hours part of the TimeSpan, so 1500 minutes (25 h)
+			// shows as "01 h : 00 m", dropping the whole day.
+			workedHrs.Text = t.ToString(@"hh") + " h : " + t.ToString(@"mm")+" m";
+
+			Clockout.Click += async (b,e) =>
+			{
+				var progressDialog = ProgressDialog.Show(this, "", "Saving Data...", true);
+				RunOnUiThread(() => { progressDialog.SetProgressStyle(ProgressDialogStyle.Horizontal); });
+
+				var request = new WebApiHelper();
+				WebApiHelper.HttpClientResponse response = await request.Post("api/clocking/out", temp, WebApiHelper.HttpMethod.Post);
+				if (response.isOK == true)
+				{
+					// Reassigning temp also changes the record a later tap would post, since the
+					// click handler captures the variable.
+					temp = JsonConvert.DeserializeObject<ClockingData>(response.Content);
+					RunOnUiThread(() => { progressDialog.Dismiss(); });
+					Intent i = new Intent(this, typeof(MenuActivity));
+					i.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
+					StartActivityForResult(i, 0);
+					this.Finish();
+
+				}
+				else // Error received from the Webapi
+				{
+					// The error body is expected to be a ClockingData JSON with Message; other
+					// content makes this line throw before the dialog is dismissed.
+					temp = JsonConvert.DeserializeObject<ClockingData>(response.Content);
+					RunOnUiThread(() => { Toast.MakeText(this, temp.Message, ToastLength.Long).Show(); });
+					RunOnUiThread(() => { progressDialog.Dismiss(); });
+
+
+				}
+
+			};
+			Cancel.Click += (b, e) =>
+			{
+
+				Intent i = new Intent(this, typeof(MenuActivity));
+				i.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
+				StartActivityForResult(i, 0);
+				this.Finish();
+
+			};
+
+		}
+
+	}
+
+}

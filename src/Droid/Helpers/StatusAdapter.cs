@@ -1,0 +1,71 @@
+using Android.Views;
+using Android.Widget;
+using ClockInOut.Models;
+using System;
+using System.Collections.Generic;
+
+namespace ClockInOut.Droid.Helpers
+{
+    /// <summary>
+    /// Binds Clocking records to rows of the clocking history list.
+    /// </summary>
+    class StatusAdapter : BaseAdapter<Clocking>
+    {
+        private List<Clocking> mItems;
+
+        private Android.Content.Context mContext;
+        public StatusAdapter(Android.Content.Context context, List<Clocking> items)
+        {
+            mItems = items;
+            mContext = context;
+        }
+
+        public override int Count
+        {
+            get
+            {
+                return mItems.Count;
+            }
+        }
+
+        public override long GetItemId(int position)
+        {
+            return position;
+        }
+
+        public override Clocking this[int position]
+        {
+            get
+            {
+                return mItems[position];
+            }
+        }
+
+        public override View GetView(int position, View convertView, ViewGroup parent)
+        {
+            View row = convertView;
+            // Reuses recycled rows and inflates only when Android supplies none.
+            if (row == null)
+            {
+                row = LayoutInflater.From(mContext).Inflate(Resource.Layout.ClockingStatusList, null, false);
+            }
+
+            TextView checkedInDate = row.FindViewById<TextView>(Resource.Id.txtClockInDate);
+            checkedInDate.Text = mItems[position].CheckedIN.ToShortDateString() + " at "+ mItems[position].CheckedIN.ToShortTimeString();
+
+            TextView checkedOutDate = row.FindViewById<TextView>(Resource.Id.txtClockOutDate);
+            // CheckedOUT is nullable; it is turned into text and parsed back into a DateTime.
+            var co = DateTime.Parse(mItems[position].CheckedOUT.ToString());
+            checkedOutDate.Text =  co.ToShortDateString() + " at " + co.ToShortTimeString();
+
+            // WorkedHrs is treated as minutes: 135 gives 02 h : 15 m. The hh format wraps at 24
+            // hours, so 1500 minutes shows 01 h : 00 m.
+            TimeSpan time = TimeSpan.FromMinutes(mItems[position].WorkedHrs);
+
+            TextView wokedHrs = row.FindViewById<TextView>(Resource.Id.txtHrsWorked);
+            wokedHrs.Text = time.ToString(@"hh")+ " h : " + time.ToString(@"mm") + " m";
+
+            return row;
+        }
+    }
+}
