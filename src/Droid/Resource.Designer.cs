@@ -106,6 +106,9 @@ namespace ClockInOut.Droid {
 			// aapt resource value: 0x7f02000c
 			public const int green_button_small_chart = 2130837516;
 			
+			// aapt resource value: 0x7f02001f
+			public const int HeaderBar = 2130837535;
+			
 			// aapt resource value: 0x7f02000d
 			public const int lock_ico = 2130837517;
 			
@@ -129,6 +132,12 @@ namespace ClockInOut.Droid {
 			
 			// aapt resource value: 0x7f020014
 			public const int red_button_small_chart = 2130837524;
+			
+			// aapt resource value: 0x7f020020
+			public const int SmallButton = 2130837536;
+			
+			// aapt resource value: 0x7f020021
+			public const int SmallButtonSquare = 2130837537;
 			
 			// aapt resource value: 0x7f020015
 			public const int spinner_custom_reg = 2130837525;
@@ -197,8 +206,35 @@ namespace ClockInOut.Droid {
 			// aapt resource value: 0x7f07001d
 			public const int btnStatus = 2131165213;
 			
+			// aapt resource value: 0x7f070025
+			public const int Cancel = 2131165221;
+			
+			// aapt resource value: 0x7f07002b
+			public const int checkInDate_Textview = 2131165227;
+			
+			// aapt resource value: 0x7f07002c
+			public const int checkInTime_Textview = 2131165228;
+			
+			// aapt resource value: 0x7f07002d
+			public const int checkOutDate_Textview = 2131165229;
+			
+			// aapt resource value: 0x7f07002e
+			public const int checkOutTime_Textview = 2131165230;
+			
+			// aapt resource value: 0x7f070024
+			public const int Clockin = 2131165220;
+			
+			// aapt resource value: 0x7f07002a
+			public const int Clockout = 2131165226;
+			
 			// aapt resource value: 0x7f070023
 			public const int contentFrame = 2131165219;
+			
+			// aapt resource value: 0x7f070028
+			public const int currentDate_Textview = 2131165224;
+			
+			// aapt resource value: 0x7f070029
+			public const int currentTime_Textview = 2131165225;
 			
 			// aapt resource value: 0x7f07001f
 			public const int filterSpinner = 2131165215;
@@ -223,6 +259,12 @@ namespace ClockInOut.Droid {
 			
 			// aapt resource value: 0x7f070000
 			public const int mainview = 2131165184;
+			
+			// aapt resource value: 0x7f070026
+			public const int opsName_Textview = 2131165222;
+			
+			// aapt resource value: 0x7f070027
+			public const int opsNumber_Textview = 2131165223;
 			
 			// aapt resource value: 0x7f070012
 			public const int textView1 = 2131165202;
@@ -278,6 +320,9 @@ namespace ClockInOut.Droid {
 			// aapt resource value: 0x7f070011
 			public const int txtVersion = 2131165201;
 			
+			// aapt resource value: 0x7f07002f
+			public const int workedHrs_Textview = 2131165231;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -288,14 +333,23 @@ namespace ClockInOut.Droid {
 		
 		public class Layout {
 			
+			// aapt resource value: 0x7f03000e
+			public const int AlertDialog = 2130903054;
+			
+			// aapt resource value: 0x7f030012
+			public const int ClientDropDown = 2130903058;
+			
+			// aapt resource value: 0x7f030011
+			public const int ClientSelection = 2130903057;
+			
 			// aapt resource value: 0x7f030000
-			public const int ClockIN = 2130903040;
+			public const int clockin = 2130903040;
 			
 			// aapt resource value: 0x7f030001
 			public const int ClockingStatusList = 2130903041;
 			
 			// aapt resource value: 0x7f030002
-			public const int ClockOUT = 2130903042;
+			public const int clockout = 2130903042;
 			
 			// aapt resource value: 0x7f030003
 			public const int Login = 2130903043;
@@ -306,8 +360,14 @@ namespace ClockInOut.Droid {
 			// aapt resource value: 0x7f030005
 			public const int Menu = 2130903045;
 			
+			// aapt resource value: 0x7f030010
+			public const int NfcDialog = 2130903056;
+			
 			// aapt resource value: 0x7f030006
 			public const int NfcWaiting = 2130903046;
+			
+			// aapt resource value: 0x7f03000f
+			public const int QrOrNfcScanDialog = 2130903055;
 			
 			// aapt resource value: 0x7f030007
 			public const int Status = 2130903047;

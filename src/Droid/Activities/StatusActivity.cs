@@ -329,7 +329,7 @@ namespace ClockInOut.Droid.Activities
           
             //Depending on choice from the dropdown
             int dateParams = 0;
-            Models.ClockingData clockingData;
+            ClockingData clockingData;
             // SelectedItem is one of the strings added in OnCreate.
             string selectedItem = dateSelect.SelectedItem.ToString();
             switch (selectedItem)
