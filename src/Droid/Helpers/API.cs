@@ -1,3 +1,4 @@
+using System;
 using ClockInOut.Droid.Models;
 using RestSharp;
 using ClockInOut.Models;
@@ -11,7 +12,7 @@ namespace ClockInOut.Droid.Helpers
         /// </summary>
         public static RestClient GetClient()
         {
-            var client = new RestClient("https://clocking-api.example");
+            var client = new RestClient(Environment.GetEnvironmentVariable("CLOCKING_API_URL") ?? "https://clocking-api.example");
             return client;
         }
     }

@@ -27,7 +27,8 @@ namespace ClockInOut.Droid.Helpers
                 Delete
             }
 
-            private const string url = "https://clocking-api.example";
+            // CLOCKING_API_URL, when set, replaces the service address.
+            private static string url => Environment.GetEnvironmentVariable("CLOCKING_API_URL") ?? "https://clocking-api.example";
 
             /// <summary>
             /// method is the relative path, joined to url. Only Get and Post are handled; Put or

@@ -1,0 +1,77 @@
+// Stand-in for the clocking web service: an ASP.NET Core minimal API on loopback (--urls), kept in
+// memory and seeded from seed.json beside it. Tokens are signed with the seed's key, so they stay
+// valid when the service restarts; every api/ call but api/user/qr needs one.
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
+
+ClockingApi.ClockingService.Build(args).Run();
+
+namespace ClockingApi
+{
+	public record Customer(int customerId, string name, bool isOBROVIO);
+	public record User(string Id, string UserName, string Password, string CardCode, string FirstName, string LastName, string Email, Customer Customer);
+	public record Seed(string TokenKey, User[] Users);
+
+	public static class ClockingService
+	{
+		public static WebApplication Build(string[] args)
+		{
+			var builder = WebApplication.CreateSlimBuilder(args);
+			builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
+			var app = builder.Build();
+			var seed = JsonSerializer.Deserialize<Seed>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
+
+			string Hex(byte[] bytes) => Convert.ToHexString(bytes).ToLowerInvariant();
+			string PasswordHash(User user) => Hex(SHA256.HashData(Encoding.UTF8.GetBytes(user.Password)));
+			string Token(User user) => user.Id + "." + Hex(HMACSHA256.HashData(Encoding.UTF8.GetBytes(seed.TokenKey), Encoding.UTF8.GetBytes(user.Id)));
+			User Caller(HttpContext ctx)
+			{
+				string header = ctx.Request.Headers.Authorization;
+				string token = header?.StartsWith("Bearer ") == true ? header.Substring(7) : null;
+				return seed.Users.FirstOrDefault(u => Token(u) == token);
+			}
+
+			app.Use(async (ctx, next) =>
+			{
+				string path = ctx.Request.Path.Value;
+				if (path.StartsWith("/api/") && path != "/api/user/qr" && Caller(ctx) == null)
+					ctx.Response.StatusCode = 401;
+				else
+					await next(ctx);
+			});
+
+			app.MapPost("/token", async (HttpRequest request) =>
+			{
+				var form = await request.ReadFormAsync();
+				var user = seed.Users.FirstOrDefault(u => u.UserName == form["UserName"]);
+				if (form["grant_type"] != "password" || user == null || (form["Password"] != user.Password && form["Password"] != PasswordHash(user)))
+					return Results.Json(new { error = "invalid_grant" }, statusCode: 400);
+				return Results.Json(new { access_token = Token(user), user.FirstName, user.LastName, IsActive = true, amsUser = false, CheckInOut = true, user.UserName, user.Email });
+			});
+
+			app.MapPost("/api/user/qr", (JsonElement code) =>
+			{
+				var user = seed.Users.FirstOrDefault(u => code.ValueKind == JsonValueKind.String && u.CardCode == code.GetString());
+				return user == null ? Results.NotFound() : Results.Json(new { QRtoken = user.CardCode, username = user.UserName, passwordHash = PasswordHash(user) });
+			});
+
+			app.MapPost("/api/user/username", (JsonElement login) =>
+			{
+				var user = seed.Users.FirstOrDefault(u => login.TryGetProperty("UserName", out var name) && u.UserName == name.GetString());
+				return user == null ? Results.NotFound()
+					: Results.Json(new { user.Id, user.Email, user.FirstName, user.LastName, IsActive = true, user.UserName, customerName = user.Customer.name, user.Customer });
+			});
+
+			app.MapPost("/api/user/idurl", (HttpContext ctx, string u) => Caller(ctx).Id == u ? Results.Ok() : Results.Unauthorized());
+
+			return app;
+		}
+	}
+}
