@@ -2,11 +2,13 @@
 // memory and seeded from seed.json beside it. Tokens are signed with the seed's key, so they stay
 // valid when the service restarts; every api/ call but api/user/qr needs one.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
+using ClockInOut.Models;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
@@ -17,7 +19,8 @@ namespace ClockingApi
 {
 	public record Customer(int customerId, string name, bool isOBROVIO);
 	public record User(string Id, string UserName, string Password, string CardCode, string FirstName, string LastName, string Email, Customer Customer);
-	public record Seed(string TokenKey, User[] Users);
+	public record Operator(string OpsNumber, string OpsName);
+	public record Seed(string TokenKey, User[] Users, Operator[] Operators);
 
 	public static class ClockingService
 	{
@@ -70,6 +73,57 @@ namespace ClockingApi
 			});
 
 			app.MapPost("/api/user/idurl", (HttpContext ctx, string u) => Caller(ctx).Id == u ? Results.Ok() : Results.Unauthorized());
+
+			// One open clocking per operator at most; CheckedOUT is null while it is open.
+			var clockings = new List<Clocking>();
+			Operator Find(string number) => seed.Operators.FirstOrDefault(o => o.OpsNumber == number);
+			Clocking Open(string number) => clockings.FirstOrDefault(c => c.OpsNumber == number && c.CheckedOUT == null);
+			IResult Error(int status, string message) => Results.Json(new ClockingData { Message = message }, statusCode: status);
+
+			app.MapPost("/api/clocking/check", (string OpsNumber) =>
+			{
+				var op = Find(OpsNumber);
+				if (op == null)
+					return Error(404, "Operator not found");
+				lock (clockings)
+				{
+					var now = DateTime.Now;
+					var open = Open(op.OpsNumber);
+					if (open != null)
+						open.WorkedHrs = (int)(now - open.CheckedIN).TotalMinutes;
+					return Results.Json(new ClockingData { OpsNumber = op.OpsNumber, OpsName = op.OpsName, ResDate = now, Clocking = open,
+						Message = open == null ? op.OpsName + " is not clocked in." : null });
+				}
+			});
+
+			app.MapPost("/api/clocking/in", (ClockingData data) =>
+			{
+				var op = Find(data.OpsNumber);
+				if (op == null)
+					return Error(404, "Operator not found");
+				lock (clockings)
+				{
+					if (Open(op.OpsNumber) != null)
+						return Error(409, op.OpsName + " is already clocked in.");
+					var clocking = new Clocking { ClockingID = clockings.Count + 1, OpsNumber = op.OpsNumber, OpsName = op.OpsName, Status = Status.In, CheckedIN = data.ResDate };
+					clockings.Add(clocking);
+					return Results.Json(clocking);
+				}
+			});
+
+			app.MapPost("/api/clocking/out", (ClockingData data) =>
+			{
+				lock (clockings)
+				{
+					var clocking = clockings.FirstOrDefault(c => c.ClockingID == data.Clocking?.ClockingID && c.CheckedOUT == null);
+					if (clocking == null)
+						return Error(400, "This clocking is not open.");
+					clocking.CheckedOUT = data.ResDate;
+					clocking.WorkedHrs = (int)(data.ResDate - clocking.CheckedIN).TotalMinutes;
+					clocking.Status = Status.Out;
+					return Results.Json(clocking);
+				}
+			});
 
 			return app;
 		}
