@@ -20,7 +20,8 @@ namespace ClockingApi
 	public record Customer(int customerId, string name, bool isOBROVIO);
 	public record User(string Id, string UserName, string Password, string CardCode, string FirstName, string LastName, string Email, Customer Customer);
 	public record Operator(string OpsNumber, string OpsName);
-	public record Seed(string TokenKey, User[] Users, Operator[] Operators);
+	public record PastClocking(string OpsNumber, int DaysAgo, string Start, int Minutes);
+	public record Seed(string TokenKey, User[] Users, Operator[] Operators, PastClocking[] Clockings);
 
 	public static class ClockingService
 	{
@@ -75,7 +76,13 @@ namespace ClockingApi
 			app.MapPost("/api/user/idurl", (HttpContext ctx, string u) => Caller(ctx).Id == u ? Results.Ok() : Results.Unauthorized());
 
 			// One open clocking per operator at most; CheckedOUT is null while it is open.
-			var clockings = new List<Clocking>();
+			var clockings = seed.Clockings.Select((c, i) =>
+			{
+				var checkIn = DateTime.Today.AddDays(-c.DaysAgo) + TimeSpan.Parse(c.Start);
+				var op = seed.Operators.First(o => o.OpsNumber == c.OpsNumber);
+				return new Clocking { ClockingID = i + 1, OpsNumber = op.OpsNumber, OpsName = op.OpsName, Status = Status.Out,
+					CheckedIN = checkIn, CheckedOUT = checkIn.AddMinutes(c.Minutes), WorkedHrs = c.Minutes };
+			}).ToList();
 			Operator Find(string number) => seed.Operators.FirstOrDefault(o => o.OpsNumber == number);
 			Clocking Open(string number) => clockings.FirstOrDefault(c => c.OpsNumber == number && c.CheckedOUT == null);
 			IResult Error(int status, string message) => Results.Json(new ClockingData { Message = message }, statusCode: status);
@@ -123,6 +130,29 @@ namespace ClockingApi
 					clocking.Status = Status.Out;
 					return Results.Json(clocking);
 				}
+			});
+
+			// dateFilter: 1 today, 2 last 7 days, 3 last 30 days, 4 current week from Monday, 5 current month.
+			app.MapPost("/api/clocking/status", (string OpsNumber, int dateFilter) =>
+			{
+				var op = Find(OpsNumber);
+				if (op == null)
+					return Error(404, "Operator not found");
+				var today = DateTime.Today;
+				var from = dateFilter switch
+				{
+					1 => today,
+					2 => today.AddDays(-7),
+					3 => today.AddDays(-30),
+					4 => today.AddDays(-(((int)today.DayOfWeek + 6) % 7)),
+					5 => today.AddDays(1 - today.Day),
+					_ => DateTime.MaxValue
+				};
+				lock (clockings)
+					return Results.Json(new ClockingData { OpsNumber = op.OpsNumber, OpsName = op.OpsName, ResDate = DateTime.Now,
+						Clockings = clockings.Where(c => c.OpsNumber == op.OpsNumber && c.CheckedOUT != null && c.CheckedIN >= from)
+							.Select(c => new ClockingList { CheckedIN = c.CheckedIN, CheckedOUT = c.CheckedOUT, OperatorName = c.OpsName, OperatorNumber = c.OpsNumber, WorkedHrs = c.WorkedHrs })
+							.ToList() });
 			});
 
 			return app;

@@ -56,6 +56,7 @@ namespace ClockInOut.Tests
 
 			Assert.StartsWith("== MenuActivity", Phone.Do("tap Clockout"));
 			Assert.Contains("toast: Mary Jones is not clocked in.", Phone.Do("tap btnClockOUT"));
+			Assert.Contains(Call("api/clocking/status?OpsNumber=1002&dateFilter=3", null).Clockings, c => c.WorkedHrs == 135);
 		}
 
 		[Fact]

@@ -57,9 +57,7 @@ namespace ClockInOut.Droid.Activities
 			CheckOutTime.Text = temp.ResDate.ToShortTimeString();
 			// WorkedHrs is read as minutes, so 135 shows as "02 h : 15 m".
 			TimeSpan t = TimeSpan.FromMinutes(temp.Clocking.WorkedHrs);
-			// The "hh" format holds only the hours part of the TimeSpan, so 1500 minutes (25 h)
-			// shows as "01 h : 00 m", dropping the whole day.
-			workedHrs.Text = t.ToString(@"hh") + " h : " + t.ToString(@"mm")+" m";
+			workedHrs.Text = ((int)t.TotalHours).ToString("00") + " h : " + t.ToString(@"mm")+" m";
 
 			Clockout.Click += async (b,e) =>
 			{

@@ -395,9 +395,7 @@ namespace ClockInOut.Droid.Activities
                     //Change the time format to hh:mm
                     TimeSpan t = TimeSpan.FromMinutes(workTimeInTotal);
                     //Set worked in text
-                    statusText.Text = "Worked in total: " + t.ToString(@"hh") + " h : " + t.ToString(@"mm") + " m";
-                    // The "hh" format shows only the hours part, so 1500 minutes (25 h) is shown
-                    // as 01 h : 00 m.
+                    statusText.Text = "Worked in total: " + ((int)t.TotalHours).ToString("00") + " h : " + t.ToString(@"mm") + " m";
                     statusText.Visibility = ViewStates.Visible;
 
                     //Add List of items to a StatusAdapter

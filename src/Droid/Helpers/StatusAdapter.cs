@@ -58,12 +58,11 @@ namespace ClockInOut.Droid.Helpers
             var co = DateTime.Parse(mItems[position].CheckedOUT.ToString());
             checkedOutDate.Text =  co.ToShortDateString() + " at " + co.ToShortTimeString();
 
-            // WorkedHrs is treated as minutes: 135 gives 02 h : 15 m. The hh format wraps at 24
-            // hours, so 1500 minutes shows 01 h : 00 m.
+            // WorkedHrs is treated as minutes: 135 gives 02 h : 15 m, 1500 gives 25 h : 00 m.
             TimeSpan time = TimeSpan.FromMinutes(mItems[position].WorkedHrs);
 
             TextView wokedHrs = row.FindViewById<TextView>(Resource.Id.txtHrsWorked);
-            wokedHrs.Text = time.ToString(@"hh")+ " h : " + time.ToString(@"mm") + " m";
+            wokedHrs.Text = ((int)time.TotalHours).ToString("00") + " h : " + time.ToString(@"mm") + " m";
 
             return row;
         }
