@@ -180,8 +180,7 @@ namespace Android.App
 
 	public class DialogClickEventArgs : EventArgs
 	{
-		public DialogClickEventArgs(int which) { Which = which; }
-		public int Which { get; }
+		public DialogClickEventArgs(int which) { }
 	}
 
 	public class AlertDialog : Dialog
@@ -385,7 +384,6 @@ namespace Android.Content.PM
 
 	public class PackageInfo
 	{
-		public string PackageName { get; internal set; }
 		public string VersionName { get; internal set; }
 	}
 
@@ -398,7 +396,7 @@ namespace Android.Content.PM
 			var manifest = Host.Manifest.Root;
 			if ((string)manifest.Attribute("package") != packageName)
 				throw new InvalidOperationException("PackageManager$NameNotFoundException: " + packageName);
-			return new PackageInfo { PackageName = packageName, VersionName = (string)manifest.Attribute(android + "versionName") };
+			return new PackageInfo { VersionName = (string)manifest.Attribute(android + "versionName") };
 		}
 	}
 }

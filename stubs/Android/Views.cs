@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
@@ -25,8 +24,7 @@ namespace Android.Views
 	public class View
 	{
 		ViewStates visibility;
-		public View(Context context) { Context = context; }
-		public Context Context { get; }
+		public View(Context context) { }
 		public int Id { get; set; } = -1;
 		public ViewGroup.LayoutParams LayoutParameters { get; set; }
 		public event EventHandler Click;

@@ -83,7 +83,7 @@ namespace ClockInOut.Droid.Activities
 			}
 			else
 			{
-				RunOnUiThread(() => { Toast.MakeText(this, data.Message, ToastLength.Long).Show(); });
+				RunOnUiThread(() => { Toast.MakeText(this, data?.Message ?? response.StatusCode, ToastLength.Long).Show(); });
 			}
 			RunOnUiThread(() => { progressDialog.Dismiss(); });
 		}
