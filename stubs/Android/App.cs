@@ -95,8 +95,10 @@ namespace Android.App
 
 		internal static int ResourceId(string kind, string name) => (int)Kind(kind).GetField(name).GetValue(null);
 
-		static Type Kind(string kind) =>
-			App.GetTypes().Single(t => t.Name == "Resource" && t.DeclaringType == null).GetNestedType(kind);
+		/// <summary>The app's R: the top-level class named Resource.</summary>
+		internal static Type ResourceClass => App.GetTypes().Single(t => t.Name == "Resource" && t.DeclaringType == null);
+
+		static Type Kind(string kind) => ResourceClass.GetNestedType(kind);
 
 		/// <summary>The file of a layout or drawable id; fails as on a phone when there is none.</summary>
 		internal static string ResourceFile(string kind, int id)

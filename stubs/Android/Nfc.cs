@@ -94,8 +94,7 @@ namespace Android.Runtime
 			if (done || Host.App == null)
 				return;
 			done = true;
-			Host.App.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.DeclaringType == null)
-				?.GetMethod("UpdateIdValues", BindingFlags.Public | BindingFlags.Static)?.Invoke(null, null);
+			Host.ResourceClass.GetMethod("UpdateIdValues", BindingFlags.Public | BindingFlags.Static)?.Invoke(null, null);
 		}
 	}
 }
