@@ -1,6 +1,7 @@
 using System;
 using AndroidHost;
 using ClockInOut.Droid.Helpers;
+using ClockInOut.Droid.Models;
 using ClockInOut.Models;
 using Newtonsoft.Json;
 using Xunit;
@@ -72,6 +73,12 @@ namespace ClockInOut.Tests
 
 			Assert.StartsWith("== ClockOutActivity", screen);
 			Assert.Contains("toast: This clocking is not open.", screen);
+
+			LocalData.AddData("token", "2.revoked");
+			screen = Phone.Do("tap Clockout");
+			Assert.StartsWith("== ClockOutActivity", screen);
+			Assert.DoesNotContain("[dialog]", screen);
+			Assert.Contains("toast: Unauthorized", screen);
 		}
 	}
 }

@@ -80,10 +80,15 @@ namespace ClockInOut.Droid.Activities
 				}
 				else // Error received from the Webapi
 				{
-					// The error body is expected to be a ClockingData JSON with Message; other
-					// content makes this line throw before the dialog is dismissed.
-					temp = JsonConvert.DeserializeObject<ClockingData>(response.Content);
-					RunOnUiThread(() => { Toast.MakeText(this, temp.Message, ToastLength.Long).Show(); });
+					// The error body is a ClockingData JSON with Message; an empty or other body
+					// shows the status instead. temp keeps the record, so a retry posts it again.
+					ClockingData error = null;
+					try
+					{
+						error = JsonConvert.DeserializeObject<ClockingData>(response.Content);
+					}
+					catch (JsonException) { }
+					RunOnUiThread(() => { Toast.MakeText(this, error?.Message ?? response.StatusCode, ToastLength.Long).Show(); });
 					RunOnUiThread(() => { progressDialog.Dismiss(); });
 
 

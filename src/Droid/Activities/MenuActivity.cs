@@ -74,7 +74,12 @@ namespace ClockInOut.Droid.Activities
 			var progressDialog = ProgressDialog.Show(this, "", "Please Wait...", true);
 			var request = new WebApiHelper();
 			WebApiHelper.HttpClientResponse response = await request.Post("api/clocking/check?OpsNumber=" + result.Text, null, WebApiHelper.HttpMethod.Post);
-			var data = JsonConvert.DeserializeObject<ClockingData>(response.Content);
+			ClockingData data = null;
+			try
+			{
+				data = JsonConvert.DeserializeObject<ClockingData>(response.Content);
+			}
+			catch (JsonException) { }
 			if (response.isOK && (screen != typeof(ClockOutActivity) || data.Clocking != null))
 			{
 				Intent i = new Intent(this, screen);
