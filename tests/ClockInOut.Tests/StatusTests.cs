@@ -55,6 +55,14 @@ namespace ClockInOut.Tests
 			Assert.DoesNotContain("[dialog]", screen);
 			Assert.Equal(5, screen.Split("row: ").Length - 1);
 			Assert.Contains("TextView: Worked in total: 41 h : 30 m", screen);
+
+			Dispose();
+			Phone.Do("tap Scan");
+			Phone.Do("tap NFC");
+			screen = Phone.Do("card 1001");
+			Assert.DoesNotContain("[dialog]", screen);
+			Assert.Contains("toast: ", screen);
+			Assert.Equal(5, screen.Split("row: ").Length - 1);
 		}
 
 		[Fact]

@@ -255,8 +255,8 @@ namespace ClockInOut.Droid.Activities
             return array;
         }
         /// <summary>
-        /// Receives the tag from foreground dispatch. Any exception is swallowed, so a failed read
-        /// leaves the NFC dialog open.
+        /// Receives the tag from foreground dispatch. A card that cannot be read closes the NFC
+        /// dialog with a toast, so another scan can be started.
         /// </summary>
         protected override async void OnNewIntent(Intent intent)
         {
@@ -271,7 +271,7 @@ namespace ClockInOut.Droid.Activities
                     Tag tagId = intent.GetParcelableExtra(NfcAdapter.ExtraTag) as Tag;
                     // MifareClassic.Get returns null for a tag that is not MIFARE Classic, and
                     // Connect then throws.
-                    MifareClassic mifareTag = MifareClassic.Get(tagId);
+                    using MifareClassic mifareTag = MifareClassic.Get(tagId);
                     mifareTag.Connect();
                 
                     //If we are connected, try to authenticate with mifare and read Operator number from card
@@ -301,6 +301,10 @@ namespace ClockInOut.Droid.Activities
                            
                             
                         }
+                        else
+                        {
+                            RunOnUiThread(() => { _alert.Dismiss(); Toast.MakeText(this, "Card unreadable", ToastLength.Long).Show(); });
+                        }
 
                     }
 
@@ -308,12 +312,13 @@ namespace ClockInOut.Droid.Activities
             }
             catch (Exception ex)
             {
+                RunOnUiThread(() => { _alert.Dismiss(); Toast.MakeText(this, "Card unreadable", ToastLength.Long).Show(); });
             }
         }
         /// <summary>
         /// Fetches the clockings for the operator and period, then fills the list and the total.
         /// Only a successful response changes the list; on failure the previous contents stay on
-        /// screen.
+        /// screen, and a request that throws is shown as a toast.
         /// </summary>
         private async Task GetClockings(string OpsNumber)
         {
@@ -352,67 +357,74 @@ namespace ClockInOut.Droid.Activities
                     break;
             }
 
-            List<Clocking> mItems = new List<Clocking>();
-            WebApiHelper client = new WebApiHelper();
-            //Add Operator Number as parameter to the Api and also the date parameter for querying data
-            //Response
-            WebApiHelper.HttpClientResponse response = await client.Post("api/clocking/status?OpsNumber=" + OpsNumber + "&dateFilter=" + dateParams, null, WebApiHelper.HttpMethod.Post);
-            
-            //Declare Clocking data model
-            clockingData = new ClockingData();
-            if (response.isOK)
+            try
             {
-                //Get Response Data
-                //ContentData = JSON data that we get from the API
-                clockingData = Newtonsoft.Json.JsonConvert.DeserializeObject<ClockingData>(response.Content);
-
-
-                // An empty result still replaces the adapter, so rows from an earlier lookup are
-                // cleared.
-                if (clockingData.Clockings.Count() > 0)
+                List<Clocking> mItems = new List<Clocking>();
+                WebApiHelper client = new WebApiHelper();
+                //Add Operator Number as parameter to the Api and also the date parameter for querying data
+                //Response
+                WebApiHelper.HttpClientResponse response = await client.Post("api/clocking/status?OpsNumber=" + OpsNumber + "&dateFilter=" + dateParams, null, WebApiHelper.HttpMethod.Post);
+            
+                //Declare Clocking data model
+                clockingData = new ClockingData();
+                if (response.isOK)
                 {
+                    //Get Response Data
+                    //ContentData = JSON data that we get from the API
+                    clockingData = Newtonsoft.Json.JsonConvert.DeserializeObject<ClockingData>(response.Content);
 
-                    //int to add total time in for all return clockings
-                    int workTimeInTotal = 0;
-                    //Add return data to a List of Clockings defined earlier
-                    //Sort by Checked OUT
-                    foreach (var i in clockingData.Clockings.OrderByDescending(x => x.CheckedOUT))
+
+                    // An empty result still replaces the adapter, so rows from an earlier lookup are
+                    // cleared.
+                    if (clockingData.Clockings.Count() > 0)
                     {
 
-                        // Newest first, ordered by check-out time.
-                        mItems.Add(new Clocking
+                        //int to add total time in for all return clockings
+                        int workTimeInTotal = 0;
+                        //Add return data to a List of Clockings defined earlier
+                        //Sort by Checked OUT
+                        foreach (var i in clockingData.Clockings.OrderByDescending(x => x.CheckedOUT))
                         {
-                            CheckedIN = i.CheckedIN,
-                            CheckedOUT = i.CheckedOUT,
-                            OpsName = i.OperatorName,
-                            OpsNumber = i.OperatorNumber,
-                            WorkedHrs = i.WorkedHrs,
 
-                        });
-                        //Add to total worked hours
-                        workTimeInTotal += i.WorkedHrs;
+                            // Newest first, ordered by check-out time.
+                            mItems.Add(new Clocking
+                            {
+                                CheckedIN = i.CheckedIN,
+                                CheckedOUT = i.CheckedOUT,
+                                OpsName = i.OperatorName,
+                                OpsNumber = i.OperatorNumber,
+                                WorkedHrs = i.WorkedHrs,
+
+                            });
+                            //Add to total worked hours
+                            workTimeInTotal += i.WorkedHrs;
+                        }
+                        //Change the time format to hh:mm
+                        TimeSpan t = TimeSpan.FromMinutes(workTimeInTotal);
+                        //Set worked in text
+                        statusText.Text = "Worked in total: " + ((int)t.TotalHours).ToString("00") + " h : " + t.ToString(@"mm") + " m";
+                        statusText.Visibility = ViewStates.Visible;
+
+                        //Add List of items to a StatusAdapter
+                        StatusAdapter adapter = new StatusAdapter(this, mItems);
+
+                        //Display result list on ClockingListView
+                        ClockingListView.Adapter = adapter;
+
                     }
-                    //Change the time format to hh:mm
-                    TimeSpan t = TimeSpan.FromMinutes(workTimeInTotal);
-                    //Set worked in text
-                    statusText.Text = "Worked in total: " + ((int)t.TotalHours).ToString("00") + " h : " + t.ToString(@"mm") + " m";
-                    statusText.Visibility = ViewStates.Visible;
-
-                    //Add List of items to a StatusAdapter
-                    StatusAdapter adapter = new StatusAdapter(this, mItems);
-
-                    //Display result list on ClockingListView
-                    ClockingListView.Adapter = adapter;
-
+                    else
+                    {
+                        statusText.Text = "No data found.";
+                        statusText.Visibility = ViewStates.Visible;
+                        mItems = new List<Clocking>();
+                        StatusAdapter adapter = new StatusAdapter(this, mItems);
+                        ClockingListView.Adapter = adapter;
+                    }
                 }
-                else
-                {
-                    statusText.Text = "No data found.";
-                    statusText.Visibility = ViewStates.Visible;
-                    mItems = new List<Clocking>();
-                    StatusAdapter adapter = new StatusAdapter(this, mItems);
-                    ClockingListView.Adapter = adapter;
-                }
+            }
+            catch (Exception ex)
+            {
+                RunOnUiThread(() => { Toast.MakeText(this, ex.Message, ToastLength.Long).Show(); });
             }
 
             RunOnUiThread(() =>

@@ -54,9 +54,9 @@ namespace ClockInOut.Droid.Helpers
             checkedInDate.Text = mItems[position].CheckedIN.ToShortDateString() + " at "+ mItems[position].CheckedIN.ToShortTimeString();
 
             TextView checkedOutDate = row.FindViewById<TextView>(Resource.Id.txtClockOutDate);
-            // CheckedOUT is nullable; it is turned into text and parsed back into a DateTime.
-            var co = DateTime.Parse(mItems[position].CheckedOUT.ToString());
-            checkedOutDate.Text =  co.ToShortDateString() + " at " + co.ToShortTimeString();
+            // CheckedOUT is null while the clocking is still open; that row shows no check-out.
+            var co = mItems[position].CheckedOUT;
+            checkedOutDate.Text = co == null ? "" : co.Value.ToShortDateString() + " at " + co.Value.ToShortTimeString();
 
             // WorkedHrs is treated as minutes: 135 gives 02 h : 15 m, 1500 gives 25 h : 00 m.
             TimeSpan time = TimeSpan.FromMinutes(mItems[position].WorkedHrs);
