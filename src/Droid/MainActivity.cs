@@ -70,6 +70,7 @@ namespace ClockInOut.Droid
                 // The POST succeeding is taken as proof the stored identity and token are still
                 // accepted; no body is sent.
                 var resultObrovio = await apiService.Post("api/user/idurl?u="+ userObrovio.Id, null, HttpMethod.Post);
+                RunOnUiThread(() => progressDialog2.Dismiss());
                 if (resultObrovio.isOK)
                 {
                     StartActivity(typeof(MenuActivity));
@@ -209,6 +210,7 @@ namespace ClockInOut.Droid
             }
             catch (Exception ex)
             {
+                RunOnUiThread(() => Toast.MakeText(this, ex.Message, ToastLength.Long).Show());
             }
         }
 
@@ -253,7 +255,7 @@ namespace ClockInOut.Droid
             }
             catch (Exception ex)
             {
-
+                Toast.MakeText(this, ex.Message, ToastLength.Long).Show();
             }
         }
     }
