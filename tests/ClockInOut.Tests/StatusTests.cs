@@ -56,7 +56,7 @@ namespace ClockInOut.Tests
 			Assert.Equal(5, screen.Split("row: ").Length - 1);
 			Assert.Contains("TextView: Worked in total: 41 h : 30 m", screen);
 
-			Dispose();
+			Dispose(); // the service goes away, so the status request throws
 			Phone.Do("tap Scan");
 			Phone.Do("tap NFC");
 			screen = Phone.Do("card 1001");
