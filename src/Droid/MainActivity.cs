@@ -57,8 +57,8 @@ namespace ClockInOut.Droid
             ISharedPreferences preferences1 = Application.Context.GetSharedPreferences("Variables", FileCreationMode.Private);
             // True only after a user whose customer has isOBROVIO logged in successfully; cleared
             // below when the server rejects the stored identity.
-            bool test = preferences1.GetBoolean("ObrovioUserData", false); ;
-            if (test == true)
+            bool isObrovioUser = preferences1.GetBoolean("ObrovioUserData", false); ;
+            if (isObrovioUser == true)
             {
                 var progressDialog2 = ProgressDialog.Show(this, "", "Please Wait...", true);
                 RunOnUiThread(() => progressDialog2.SetProgressStyle(ProgressDialogStyle.Horizontal));
@@ -83,11 +83,11 @@ namespace ClockInOut.Droid
                     ISharedPreferencesEditor editor3 = preferences3.Edit();
                     editor3.PutBoolean("ObrovioUserData", false);
                     editor3.Commit();
-                    Intent MainActivity = new Intent(this, typeof(MainActivity));
+                    Intent mainActivity = new Intent(this, typeof(MainActivity));
                     // ClearTask with NewTask drops this activity's task so only the fresh login
                     // screen remains.
-                    MainActivity.AddFlags(ActivityFlags.ClearTask | ActivityFlags.NewTask);
-                    StartActivityForResult(MainActivity, 0);
+                    mainActivity.AddFlags(ActivityFlags.ClearTask | ActivityFlags.NewTask);
+                    StartActivityForResult(mainActivity, 0);
                     Finish();
                 }
 
@@ -114,10 +114,10 @@ namespace ClockInOut.Droid
         {
             try
             {
-                EditText txtEmail = FindViewById<EditText>(Resource.Id.txtLoginUser);
+                EditText txtUserName = FindViewById<EditText>(Resource.Id.txtLoginUser);
                 EditText txtPassword = FindViewById<EditText>(Resource.Id.txtPassword);
 
-                string email = txtEmail.Text.Trim();
+                string userName = txtUserName.Text.Trim();
                 string password = txtPassword.Text.Trim();
 
                 // A scanned code is exchanged for a user name and password hash, which replace the
@@ -135,7 +135,7 @@ namespace ClockInOut.Droid
                     if (response1.IsSuccessful)
                     {
                         qrLoginObj = JsonConvert.DeserializeObject<QRLogin>(response1.Content);
-                        email = qrLoginObj.username;
+                        userName = qrLoginObj.username;
                         password = qrLoginObj.passwordHash;
                     }
                 }
@@ -144,7 +144,7 @@ namespace ClockInOut.Droid
                 // access_token.
                 var request = new RestRequest("token", Method.POST);
 
-                request.AddParameter("UserName", email);
+                request.AddParameter("UserName", userName);
                 request.AddParameter("Password", password);
                 request.AddParameter("grant_type", "password");
 
@@ -163,7 +163,7 @@ namespace ClockInOut.Droid
                     {
                         // The lookup sends the login response back with the entered or QR-derived
                         // user name filled in.
-                        responseData.UserName = email;
+                        responseData.UserName = userName;
                         var request1 = new RestRequest("api/user/username", Method.POST);
                         request1.AddParameter("Authorization", string.Format("Bearer " + responseData.access_token), ParameterType.HttpHeader);
                         request1.AddJsonBody(responseData);

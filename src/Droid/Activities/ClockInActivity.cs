@@ -45,12 +45,12 @@ namespace ClockInOut.Droid.Activities
 			// The fallback text is not JSON, so a missing extra makes DeserializeObject throw
 			// rather than show the placeholder.
 			string data = Intent.GetStringExtra("ClockInData") ?? "Data not available";
-			var temp = JsonConvert.DeserializeObject<ClockingData>(data);
+			var clockingData = JsonConvert.DeserializeObject<ClockingData>(data);
 
-			opsName.Text = temp.OpsName;
-			opsNumber.Text = temp.OpsNumber;
-			currentDate.Text = temp.ResDate.Date.ToShortDateString();
-			currentTime.Text = temp.ResDate.ToShortTimeString();
+			opsName.Text = clockingData.OpsName;
+			opsNumber.Text = clockingData.OpsNumber;
+			currentDate.Text = clockingData.ResDate.Date.ToShortDateString();
+			currentTime.Text = clockingData.ResDate.ToShortTimeString();
 
 			Clockin.Click += async (b, e) =>
 			{
@@ -59,7 +59,7 @@ namespace ClockInOut.Droid.Activities
 				var request = new WebApiHelper();
 				// The same deserialized record shown on screen is the body posted, so what the
 				// worker sees is what is sent.
-				WebApiHelper.HttpClientResponse response = await request.Post("api/clocking/in",temp, WebApiHelper.HttpMethod.Post);
+				WebApiHelper.HttpClientResponse response = await request.Post("api/clocking/in",clockingData, WebApiHelper.HttpMethod.Post);
 				if (response.isOK == true)
 				{
 					AlertDialog.Builder alert = new AlertDialog.Builder(this);

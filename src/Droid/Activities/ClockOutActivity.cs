@@ -31,7 +31,7 @@ namespace ClockInOut.Droid.Activities
             SetContentView(Resource.Layout.clockout);
 
 			string data = Intent.GetStringExtra("ClockOutData") ?? "Data not available";
-			var temp = JsonConvert.DeserializeObject<ClockingData>(data);
+			var clockingData = JsonConvert.DeserializeObject<ClockingData>(data);
 
 
 			LinearLayout Clockout = FindViewById<LinearLayout>(Resource.Id.Clockout);
@@ -49,14 +49,14 @@ namespace ClockInOut.Droid.Activities
 			TextView workedHrs = FindViewById<TextView>(Resource.Id.workedHrs_Textview);
 
 
-			opsName.Text = temp.OpsName;
-			opsNumber.Text = temp.OpsNumber;
-			CheckInDate.Text = temp.Clocking.CheckedIN.ToShortDateString();
-			CheckInTime.Text = temp.Clocking.CheckedIN.ToShortTimeString();
-			CheckOutDate.Text = temp.ResDate.Date.ToShortDateString();
-			CheckOutTime.Text = temp.ResDate.ToShortTimeString();
+			opsName.Text = clockingData.OpsName;
+			opsNumber.Text = clockingData.OpsNumber;
+			CheckInDate.Text = clockingData.Clocking.CheckedIN.ToShortDateString();
+			CheckInTime.Text = clockingData.Clocking.CheckedIN.ToShortTimeString();
+			CheckOutDate.Text = clockingData.ResDate.Date.ToShortDateString();
+			CheckOutTime.Text = clockingData.ResDate.ToShortTimeString();
 			// WorkedHrs is read as minutes, so 135 shows as "02 h : 15 m".
-			TimeSpan t = TimeSpan.FromMinutes(temp.Clocking.WorkedHrs);
+			TimeSpan t = TimeSpan.FromMinutes(clockingData.Clocking.WorkedHrs);
 			workedHrs.Text = ((int)t.TotalHours).ToString("00") + " h : " + t.ToString(@"mm")+" m";
 
 			Clockout.Click += async (b,e) =>
@@ -65,12 +65,12 @@ namespace ClockInOut.Droid.Activities
 				RunOnUiThread(() => { progressDialog.SetProgressStyle(ProgressDialogStyle.Horizontal); });
 
 				var request = new WebApiHelper();
-				WebApiHelper.HttpClientResponse response = await request.Post("api/clocking/out", temp, WebApiHelper.HttpMethod.Post);
+				WebApiHelper.HttpClientResponse response = await request.Post("api/clocking/out", clockingData, WebApiHelper.HttpMethod.Post);
 				if (response.isOK == true)
 				{
-					// Reassigning temp also changes the record a later tap would post, since the
-					// click handler captures the variable.
-					temp = JsonConvert.DeserializeObject<ClockingData>(response.Content);
+					// Reassigning clockingData also changes the record a later tap would post,
+					// since the click handler captures the variable.
+					clockingData = JsonConvert.DeserializeObject<ClockingData>(response.Content);
 					RunOnUiThread(() => { progressDialog.Dismiss(); });
 					Intent i = new Intent(this, typeof(MenuActivity));
 					i.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
@@ -81,7 +81,8 @@ namespace ClockInOut.Droid.Activities
 				else // Error received from the Webapi
 				{
 					// The error body is a ClockingData JSON with Message; an empty or other body
-					// shows the status instead. temp keeps the record, so a retry posts it again.
+					// shows the status instead. clockingData keeps the record, so a retry posts it
+					// again.
 					ClockingData error = null;
 					try
 					{

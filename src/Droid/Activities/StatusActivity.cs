@@ -67,7 +67,7 @@ namespace ClockInOut.Droid.Activities
             //Create an array of available choices
             ArrayList dateFilter = new ArrayList();
             // These strings must match the case labels in GetClockings exactly; a renamed entry
-            // would leave dateFilter at 0.
+            // would leave dateParams at 0.
             dateFilter.Add("Today");
             dateFilter.Add("Last 7 days");
             dateFilter.Add("Last 30 days");
@@ -203,14 +203,14 @@ namespace ClockInOut.Droid.Activities
             nfcAdapter = NfcAdapter.GetDefaultAdapter(this.ApplicationContext);
             if (nfcAdapter != null && !nfcAdapter.IsEnabled)
             {
-                AlertDialog.Builder buildSite = new AlertDialog.Builder(this);
-                buildSite.SetMessage("NFC is disabled.");
-                buildSite.SetNegativeButton("OK", (senderAlertSites, argsSites) =>
+                AlertDialog.Builder nfcDisabled = new AlertDialog.Builder(this);
+                nfcDisabled.SetMessage("NFC is disabled.");
+                nfcDisabled.SetNegativeButton("OK", (senderAlert, args) =>
                 {
                     StartActivity(typeof(MenuActivity));
                 });
-                buildSite.SetTitle("Warning");
-                buildSite.Create().Show();
+                nfcDisabled.SetTitle("Warning");
+                nfcDisabled.Create().Show();
                 return;
             }
             
@@ -268,10 +268,10 @@ namespace ClockInOut.Droid.Activities
                 if (intent.Action.Equals(NfcAdapter.ActionTagDiscovered))
                 {
                     
-                    Tag tagId = intent.GetParcelableExtra(NfcAdapter.ExtraTag) as Tag;
+                    Tag tag = intent.GetParcelableExtra(NfcAdapter.ExtraTag) as Tag;
                     // MifareClassic.Get returns null for a tag that is not MIFARE Classic, and
                     // Connect then throws.
-                    using MifareClassic mifareTag = MifareClassic.Get(tagId);
+                    using MifareClassic mifareTag = MifareClassic.Get(tag);
                     mifareTag.Connect();
                 
                     //If we are connected, try to authenticate with mifare and read Operator number from card
@@ -360,10 +360,10 @@ namespace ClockInOut.Droid.Activities
             try
             {
                 List<Clocking> mItems = new List<Clocking>();
-                WebApiHelper client = new WebApiHelper();
+                WebApiHelper request = new WebApiHelper();
                 //Add Operator Number as parameter to the Api and also the date parameter for querying data
                 //Response
-                WebApiHelper.HttpClientResponse response = await client.Post("api/clocking/status?OpsNumber=" + OpsNumber + "&dateFilter=" + dateParams, null, WebApiHelper.HttpMethod.Post);
+                WebApiHelper.HttpClientResponse response = await request.Post("api/clocking/status?OpsNumber=" + OpsNumber + "&dateFilter=" + dateParams, null, WebApiHelper.HttpMethod.Post);
             
                 //Declare Clocking data model
                 clockingData = new ClockingData();
@@ -383,21 +383,21 @@ namespace ClockInOut.Droid.Activities
                         int workTimeInTotal = 0;
                         //Add return data to a List of Clockings defined earlier
                         //Sort by Checked OUT
-                        foreach (var i in clockingData.Clockings.OrderByDescending(x => x.CheckedOUT))
+                        foreach (var clocking in clockingData.Clockings.OrderByDescending(x => x.CheckedOUT))
                         {
 
                             // Newest first, ordered by check-out time.
                             mItems.Add(new Clocking
                             {
-                                CheckedIN = i.CheckedIN,
-                                CheckedOUT = i.CheckedOUT,
-                                OpsName = i.OperatorName,
-                                OpsNumber = i.OperatorNumber,
-                                WorkedHrs = i.WorkedHrs,
+                                CheckedIN = clocking.CheckedIN,
+                                CheckedOUT = clocking.CheckedOUT,
+                                OpsName = clocking.OperatorName,
+                                OpsNumber = clocking.OperatorNumber,
+                                WorkedHrs = clocking.WorkedHrs,
 
                             });
                             //Add to total worked hours
-                            workTimeInTotal += i.WorkedHrs;
+                            workTimeInTotal += clocking.WorkedHrs;
                         }
                         //Change the time format to hh:mm
                         TimeSpan t = TimeSpan.FromMinutes(workTimeInTotal);

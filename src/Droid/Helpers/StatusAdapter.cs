@@ -61,8 +61,8 @@ namespace ClockInOut.Droid.Helpers
             // WorkedHrs is treated as minutes: 135 gives 02 h : 15 m, 1500 gives 25 h : 00 m.
             TimeSpan time = TimeSpan.FromMinutes(mItems[position].WorkedHrs);
 
-            TextView wokedHrs = row.FindViewById<TextView>(Resource.Id.txtHrsWorked);
-            wokedHrs.Text = ((int)time.TotalHours).ToString("00") + " h : " + time.ToString(@"mm") + " m";
+            TextView workedHrs = row.FindViewById<TextView>(Resource.Id.txtHrsWorked);
+            workedHrs.Text = ((int)time.TotalHours).ToString("00") + " h : " + time.ToString(@"mm") + " m";
 
             return row;
         }
