@@ -31,7 +31,7 @@ namespace ClockInOut.Droid
         /// Shared RestSharp client for the synchronous login calls made on a background thread.
         /// </summary>
         RestClient client = API.GetClient();
-        public static string APP_VERSION = Application.Context.PackageManager.GetPackageInfo(Application.Context.PackageName, 0).VersionName.ToString();
+        public static string APP_VERSION = Application.Context.PackageManager.GetPackageInfo(Application.Context.PackageName, 0).VersionName;
         AspNetUser user;
         /// <summary>
         /// async void because it awaits the stored-identity check; returns to Android at the first
@@ -47,8 +47,6 @@ namespace ClockInOut.Droid
 
             Button btnLogin = FindViewById<Button>(Resource.Id.btnLogin);
 
-            EditText txtEmail = FindViewById<EditText>(Resource.Id.txtLoginUser);
-            EditText txtPassword = FindViewById<EditText>(Resource.Id.txtPassword);
             TextView txtVersion = FindViewById<TextView>(Resource.Id.txtVersion);
             txtVersion.Text = "v" + APP_VERSION;
             ZXing.Mobile.MobileBarcodeScanner.Initialize(Application);
@@ -57,7 +55,7 @@ namespace ClockInOut.Droid
             ISharedPreferences preferences1 = Application.Context.GetSharedPreferences("Variables", FileCreationMode.Private);
             // True only after a user whose customer has isOBROVIO logged in successfully; cleared
             // below when the server rejects the stored identity.
-            bool isObrovioUser = preferences1.GetBoolean("ObrovioUserData", false); ;
+            bool isObrovioUser = preferences1.GetBoolean("ObrovioUserData", false);
             if (isObrovioUser == true)
             {
                 var progressDialog2 = ProgressDialog.Show(this, "", "Please Wait...", true);
@@ -165,7 +163,7 @@ namespace ClockInOut.Droid
                         // user name filled in.
                         responseData.UserName = userName;
                         var request1 = new RestRequest("api/user/username", Method.POST);
-                        request1.AddParameter("Authorization", string.Format("Bearer " + responseData.access_token), ParameterType.HttpHeader);
+                        request1.AddParameter("Authorization", "Bearer " + responseData.access_token, ParameterType.HttpHeader);
                         request1.AddJsonBody(responseData);
 
                         IRestResponse response1 = client.Execute(request1);
@@ -179,7 +177,6 @@ namespace ClockInOut.Droid
                             ISharedPreferencesEditor editor1 = preferences1.Edit();
                             editor1.PutString("userData", responseContent);
                             editor1.Commit();
-                            user = new AspNetUser();
                             user = JsonConvert.DeserializeObject<AspNetUser>(responseContent);
                             // Only these users get the flag that lets the next launch skip the
                             // login screen.

@@ -63,7 +63,6 @@ namespace ClockInOut.Droid.Activities
 				if (response.isOK == true)
 				{
 					AlertDialog.Builder alert = new AlertDialog.Builder(this);
-					TextView ScanResult = new TextView(this);
 					var regView = LayoutInflater.Inflate(Resource.Layout.AlertDialog, null);
 					alert.SetView(regView);
 

@@ -128,8 +128,7 @@ namespace ClockInOut.Droid.Activities
             btnScan.Click += async (sender, e) => {
                 
                 AlertDialog.Builder scanActionBuilder = new AlertDialog.Builder(this);
-                TextView message = new TextView(this);
-                View view = (View)LayoutInflater.Inflate(Resource.Layout.QrOrNfcScanDialog, null);
+                View view = LayoutInflater.Inflate(Resource.Layout.QrOrNfcScanDialog, null);
                 scanActionBuilder.SetView(view);
                 scanActionBuilder.SetTitle("Warning");
                 scanActionBuilder.SetPositiveButton("QR", QrScan);
@@ -235,8 +234,7 @@ namespace ClockInOut.Droid.Activities
                 nfcAdapter.EnableForegroundDispatch(this, pendingIntent, filters, null);
 
                 AlertDialog.Builder dialog = new AlertDialog.Builder(this);
-                TextView message = new TextView(this);
-                View view = (View)LayoutInflater.Inflate(Resource.Layout.NfcDialog, null);
+                View view = LayoutInflater.Inflate(Resource.Layout.NfcDialog, null);
                 dialog.SetView(view);
                 dialog.SetCancelable(false);
                 // Kept in _alert so OnNewIntent can dismiss it once a card has been read.
@@ -310,7 +308,7 @@ namespace ClockInOut.Droid.Activities
 
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 RunOnUiThread(() => { _alert.Dismiss(); Toast.MakeText(this, "Card unreadable", ToastLength.Long).Show(); });
             }
@@ -327,8 +325,6 @@ namespace ClockInOut.Droid.Activities
             RunOnUiThread(() =>
             {
                 progressDialog.SetProgressStyle(ProgressDialogStyle.Horizontal);
-                return;
-
             }
             );
           
@@ -365,9 +361,7 @@ namespace ClockInOut.Droid.Activities
                 //Response
                 WebApiHelper.HttpClientResponse response = await request.Post("api/clocking/status?OpsNumber=" + OpsNumber + "&dateFilter=" + dateParams, null, WebApiHelper.HttpMethod.Post);
             
-                //Declare Clocking data model
-                clockingData = new ClockingData();
-                if (response.isOK)
+                    if (response.isOK)
                 {
                     //Get Response Data
                     //ContentData = JSON data that we get from the API
@@ -416,7 +410,6 @@ namespace ClockInOut.Droid.Activities
                     {
                         statusText.Text = "No data found.";
                         statusText.Visibility = ViewStates.Visible;
-                        mItems = new List<Clocking>();
                         StatusAdapter adapter = new StatusAdapter(this, mItems);
                         ClockingListView.Adapter = adapter;
                     }
@@ -431,15 +424,11 @@ namespace ClockInOut.Droid.Activities
             {
                 // Dismissed whether the request succeeded or not.
                 progressDialog.Dismiss();
-                return;
-
             }
             );
             RunOnUiThread(() =>
             {
                 loader.Visibility = ViewStates.Gone;
-                return;
-
             }
             );
         }

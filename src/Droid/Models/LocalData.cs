@@ -46,8 +46,7 @@ namespace ClockInOut.Droid.Models
             Android.Content.ISharedPreferences preferences = Android.App.Application.Context.GetSharedPreferences("Variables", FileCreationMode.Private);
             string data = preferences.GetString("userData", null);
 
-            var user = new AspNetUser();
-            user = JsonConvert.DeserializeObject<AspNetUser>(data);
+            var user = JsonConvert.DeserializeObject<AspNetUser>(data);
 
             return user;
         }
