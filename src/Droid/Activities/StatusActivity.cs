@@ -361,7 +361,7 @@ namespace ClockInOut.Droid.Activities
                 //Response
                 WebApiHelper.HttpClientResponse response = await request.Post("api/clocking/status?OpsNumber=" + OpsNumber + "&dateFilter=" + dateParams, null, WebApiHelper.HttpMethod.Post);
             
-                    if (response.isOK)
+                if (response.isOK)
                 {
                     //Get Response Data
                     //ContentData = JSON data that we get from the API
